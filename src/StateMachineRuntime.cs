@@ -39,16 +39,14 @@ namespace FSM {
 
     public void Start() {
       Reset();
-      if (_active != null) {
-        _active._Enter(this);
-      } else {
+      if (_active == null) {
         Debug.LogWarning("StateMachine.Start() found no States to work with. Statemachine Halted.");
       }
     }
 
     public void Reset() {
-      // Exits the current state before re-initialising all states, so no state is left marked
-      // active.
+      // Exits the current state before re-initialising all states, then in play mode enters the
+      // start state, so the active state is always one that was entered.
       if (_active != null) {
         _active._Exit(this);
       }
@@ -56,6 +54,9 @@ namespace FSM {
         s._Init(this);
       }
       _active = begin;
+      if (Application.isPlaying && _active != null) {
+        _active._Enter(this);
+      }
     }
 
     private void Update() {

@@ -89,15 +89,17 @@ namespace FSM.Tests {
     }
 
     [Fact]
-    public void ResetExitsTheActiveStateAndInitialisesAllWithTheFirstActive() {
+    public void ResetExitsTheActiveStateAndInitialisesAllThenEntersTheFirstInPlayMode() {
       Probe a = new Probe(), b = new Probe();
       StateMachineRuntime machine = Machine(a, b);
       machine.Start();
       machine.Next(b);
       machine.Reset();
-      Assert.Equal("init enter exitTrue init ", a.log);
+      Assert.Equal("init enter exitTrue init enter ", a.log);
       Assert.Equal("init enter exitTrue init ", b.log);
       Assert.Same(a, machine.active);
+      a.Go(b);
+      Assert.Same(b, machine.active);
     }
 
     [Fact]
